@@ -20,6 +20,8 @@ namespace GetXMLData
             0xDF, 0xE1, 0xE2, 0xE3, 0xE4, 0xE5, 0xE6, 0xE7, 0xE8, 0xE9, 0xEA, 0xEB, 0xEC, 0xED, 0xEE,
             0xEF, 0xF1, 0xF2, 0xF3, 0xF4, 0xF5, 0xF6, 0xF7, 0xF8, 0xF9, 0xFA, 0xFB, 0xFC, 0xFD, 0xFE };
         private const string KyTuUnicode = "ĂÂÊÔƠƯĐăâêôơưđàảãáạằẳẵắặầẩẫấậèẻẽéẹềểễếệìỉĩíịòỏõóọồổỗốộờởỡớợùủũúụừửữứựỳỷỹýỵ";
+        // The character of each byte, built once from the two lists above.
+        private static readonly char[] BangTCVN3 = TaoBangTCVN3();
 
         public void ReadDBF_KH(string dbfPath, string outPath, string errPath, bool bUnicode, string monthYear)
         {
@@ -196,10 +198,23 @@ namespace GetXMLData
             StringBuilder sb = new StringBuilder(length);
             for (int i = start; i < start + length; i++)
             {
-                int k = Array.IndexOf(MaTCVN3, data[i]);
-                sb.Append(k < 0 ? (char)data[i] : KyTuUnicode[k]);
+                sb.Append(BangTCVN3[data[i]]);
             }
             return sb.ToString();
+        }
+
+        private static char[] TaoBangTCVN3()
+        {
+            char[] bang = new char[256];
+            for (int i = 0; i < bang.Length; i++)
+            {
+                bang[i] = (char)i;
+            }
+            for (int k = 0; k < MaTCVN3.Length; k++)
+            {
+                bang[MaTCVN3[k]] = KyTuUnicode[k];
+            }
+            return bang;
         }
     }
 }
