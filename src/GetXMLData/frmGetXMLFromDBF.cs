@@ -223,7 +223,7 @@ namespace GetXMLData
             }
             catch (Exception ex)
             {
-                string s = ex.Message;                
+                throw;
             }
         }
 
@@ -242,7 +242,7 @@ namespace GetXMLData
             }
             catch (Exception ex)
             {
-                string s = ex.Message;
+                throw;
             }
         }
 

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Text;
 using Xunit;
 
@@ -128,6 +130,19 @@ namespace GetXMLData.Tests
             string dbf = WriteDbf(Encoding.UTF8, CustomerFields.Take(5).ToArray(), new[] { "KH01", "A", "HN", "", "0912" });
 
             Assert.Throws<ArgumentException>(() => new ParseDBF().ReadDBF_KH(dbf, Out("cus.xml"), Out("cus_err.xml"), false, "112026"));
+        }
+
+        [Fact]
+        public void ZipOfExportThatCannotBeWrittenThrows()
+        {
+            var form = (frmGetXMLFromDBF)FormatterServices.GetUninitializedObject(typeof(frmGetXMLFromDBF));
+            GC.SuppressFinalize(form);
+            MethodInfo compress = typeof(frmGetXMLFromDBF).GetMethod("Compress", BindingFlags.NonPublic | BindingFlags.Instance,
+                null, new[] { typeof(Stream), typeof(Stream), typeof(string) }, null);
+            var data = new MemoryStream(Encoding.UTF8.GetBytes("<Customers></Customers>"));
+
+            // A full disk: the zip has room for 16 bytes only.
+            Assert.Throws<TargetInvocationException>(() => compress.Invoke(form, new object[] { data, new MemoryStream(new byte[16]), "cus.xml" }));
         }
     }
 }
