@@ -23,11 +23,11 @@ namespace GetXMLData
         // The character of each byte, built once from the two lists above.
         private static readonly char[] BangTCVN3 = TaoBangTCVN3();
 
-        public void ReadDBF_KH(string dbfPath, string outPath, string errPath, bool bUnicode, string monthYear)
+        public void ReadDBF_KH(string dbfPath, string outPath, string errPath, bool bTCVN3, string monthYear)
         {
             File.Delete(outPath);
             File.Delete(errPath);
-            DataTable dt = ReadTable(dbfPath, bUnicode);
+            DataTable dt = ReadTable(dbfPath, bTCVN3);
             StringBuilder sb = new StringBuilder();
             StringBuilder sbErr = new StringBuilder();
             HashSet<string> daXuat = new HashSet<string>();
@@ -62,11 +62,11 @@ namespace GetXMLData
             WriteXML(errPath, "<Customers>", sbErr, "</Customers>");
         }
 
-        public void ReadDBF(string dbfPath, string outPath, string errPath, int loaiHD, bool bUnicode, string monthYear, string yearMonth, string[] arrSChild)
+        public void ReadDBF(string dbfPath, string outPath, string errPath, int loaiHD, bool bTCVN3, string monthYear, string yearMonth, string[] arrSChild)
         {
             File.Delete(outPath);
             File.Delete(errPath);
-            DataTable dt = ReadTable(dbfPath, bUnicode);
+            DataTable dt = ReadTable(dbfPath, bTCVN3);
             HashSet<string> fkeys = new HashSet<string>(arrSChild.Select(s => s.Trim()).Where(s => s != ""));
             StringBuilder sb = new StringBuilder();
             StringBuilder sbErr = new StringBuilder();
@@ -161,7 +161,7 @@ namespace GetXMLData
         }
 
         // Reads every record that is not deleted, each field as trimmed text in a string column.
-        private DataTable ReadTable(string dbfPath, bool bUnicode)
+        private DataTable ReadTable(string dbfPath, bool bTCVN3)
         {
             byte[] data = File.ReadAllBytes(dbfPath);
             int recordCount = BitConverter.ToInt32(data, 4);
@@ -185,7 +185,7 @@ namespace GetXMLData
                 DataRow dr = dt.NewRow();
                 for (int c = 0; c < lengths.Count; c++)
                 {
-                    dr[c] = (bUnicode ? ConvertTCVN3(data, pos, lengths[c]) : Encoding.UTF8.GetString(data, pos, lengths[c])).Trim();
+                    dr[c] = (bTCVN3 ? ConvertTCVN3(data, pos, lengths[c]) : Encoding.UTF8.GetString(data, pos, lengths[c])).Trim();
                     pos += lengths[c];
                 }
                 dt.Rows.Add(dr);

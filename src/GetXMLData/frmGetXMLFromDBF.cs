@@ -76,7 +76,7 @@ namespace GetXMLData
 
 
                 int loaiHD = 1;
-                bool bUnicode = comboBox2.SelectedIndex == 1 ? true : false;
+                bool bTCVN3 = comboBox2.SelectedIndex == 1;
                 if (File.Exists(txtFileName.Text.Trim()))
                 {
                     DataTable dt = new DataTable();
@@ -91,7 +91,7 @@ namespace GetXMLData
                         ParseDBF objParse = new ParseDBF();
                         string kh_pathfile = Directory.GetCurrentDirectory() + @"\InvZipFiles\cus.xml";
                         string kh_pathfile_err = Directory.GetCurrentDirectory() + @"\InvZipFiles\cus_err.xml";
-                        objParse.ReadDBF_KH(txtFileName.Text.Trim(),kh_pathfile,kh_pathfile_err,bUnicode,monthYear);
+                        objParse.ReadDBF_KH(txtFileName.Text.Trim(),kh_pathfile,kh_pathfile_err,bTCVN3,monthYear);
 
                         if (File.Exists(kh_pathfile))
                         {
@@ -132,7 +132,7 @@ namespace GetXMLData
                         ParseDBF objParse = new ParseDBF();
                         string hd_pathfile = Directory.GetCurrentDirectory() + @"\InvZipFiles\hoadon.xml";
                         string hd_pathfile_err = Directory.GetCurrentDirectory() + @"\InvZipFiles\hoadon_err.xml";
-                        objParse.ReadDBF(txtFileName.Text.Trim(), hd_pathfile, hd_pathfile_err, loaiHD, bUnicode, monthYear, yearMonth, arrSChild);
+                        objParse.ReadDBF(txtFileName.Text.Trim(), hd_pathfile, hd_pathfile_err, loaiHD, bTCVN3, monthYear, yearMonth, arrSChild);
 
                         if (File.Exists(hd_pathfile))
                         {
