@@ -79,7 +79,6 @@ namespace GetXMLData
                 bool bTCVN3 = comboBox2.SelectedIndex == 1;
                 if (File.Exists(txtFileName.Text.Trim()))
                 {
-                    DataTable dt = new DataTable();
                     // Create Folder 
                     if (!Directory.Exists(Directory.GetCurrentDirectory() + @"\InvZipFiles"))
                     {
